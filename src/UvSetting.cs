@@ -1,0 +1,154 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Shows one cell of a texture split into a lengthX by lengthY grid, picked by column offsetX and
+/// row offsetY, with row 0 at the top.
+/// </summary>
+[Serializable]
+public class UvSetting : MonoBehaviour
+{
+	public virtual void Awake()
+	{
+		_material = GetComponent<Renderer>().material;
+		_initScaleX = transform.localScale.x;
+		setTextureOffsetNums(UnityBuiltins.parseInt(offsetX), UnityBuiltins.parseInt(offsetY), (int)lengthX, (int)lengthY);
+	}
+
+	public virtual void setMaterial(int num)
+	{
+		if (materials.Length > 0 && num >= 0 && num < materials.Length)
+		{
+			GetComponent<Renderer>().material = materials[num];
+			// Re-reading material keeps _material on the renderer's own instance, but the new
+			// material keeps its own scale and offset until the cell next changes.
+			_material = GetComponent<Renderer>().material;
+		}
+	}
+
+	public virtual void setTextureOffsetNums(int x, int y, int lengthX, int lengthY)
+	{
+		// Caches start at -1 so the first call always writes; a length of zero makes the scale
+		// infinite.
+		if (_saveOffsetX != lengthX || _saveOffsetY != lengthY)
+		{
+			_saveOffsetX = lengthX;
+			_saveOffsetY = lengthY;
+			_scale.x = 1f / (float)lengthX;
+			_scale.y = 1f / (float)lengthY;
+			_material.SetTextureScale("_MainTex", _scale);
+		}
+		// The offset uses _scale, so the scale block above must run first; the crossed field names
+		// hold lengths there and cells here.
+		if (_saveLengthX != x || _saveLengthY != y)
+		{
+			_saveLengthX = x;
+			_saveLengthY = y;
+			_offset.x = (float)x * _scale.x;
+			_offset.y = (float)y * _scale.y;
+			// Texture V runs bottom-up, so the row is flipped: with 4 rows, row 0 gives offset 1 -
+			// 0 - 0.25 = 0.75.
+			_offset.y = 1f - _offset.y - _scale.y;
+			_material.SetTextureOffset("_MainTex", _offset);
+		}
+	}
+
+	public virtual void setTextureOffsetX(int x)
+	{
+		offsetX = x;
+		setTextureOffsetNums(UnityBuiltins.parseInt(offsetX), UnityBuiltins.parseInt(offsetY), (int)lengthX, (int)lengthY);
+	}
+
+	public virtual void setTextureOffsetY(int y)
+	{
+		offsetY = y;
+		setTextureOffsetNums(UnityBuiltins.parseInt(offsetX), UnityBuiltins.parseInt(offsetY), (int)lengthX, (int)lengthY);
+	}
+
+	public virtual void setTextureOffsetLengthX(int x)
+	{
+		lengthX = x;
+		setTextureOffsetNums(UnityBuiltins.parseInt(offsetX), UnityBuiltins.parseInt(offsetY), (int)lengthX, (int)lengthY);
+	}
+
+	public virtual void setTextureOffsetLengthY(int y)
+	{
+		lengthY = y;
+		setTextureOffsetNums(UnityBuiltins.parseInt(offsetX), UnityBuiltins.parseInt(offsetY), (int)lengthX, (int)lengthY);
+	}
+
+	public virtual void setReverseImage(bool flag)
+	{
+		if (!flag)
+		{
+			float num = _initScaleX;
+			Vector3 vector = transform.localScale;
+			float num2 = (vector.x = num);
+			Vector3 vector2 = (transform.localScale = vector);
+		}
+		else
+		{
+			float num3 = 0f - _initScaleX;
+			Vector3 vector3 = transform.localScale;
+			float num4 = (vector3.x = num3);
+			Vector3 vector4 = (transform.localScale = vector3);
+		}
+	}
+
+	public virtual bool checkReverseImage()
+	{
+		// Any scale change away from the Awake value reads as flipped, not only a negative one.
+		return transform.localScale.x != _initScaleX;
+	}
+
+	public virtual void Main()
+	{
+	}
+
+	public float offsetX;
+
+	public float offsetY;
+
+	public float lengthX;
+
+	public float lengthY;
+
+	public Material[] materials;
+
+	[NonSerialized]
+	private int _saveOffsetX;
+
+	[NonSerialized]
+	private int _saveOffsetY;
+
+	[NonSerialized]
+	private int _saveLengthX;
+
+	[NonSerialized]
+	private int _saveLengthY;
+
+	[NonSerialized]
+	private Vector2 _offset;
+
+	[NonSerialized]
+	private Vector2 _scale;
+
+	[NonSerialized]
+	private float _initScaleX;
+
+	[NonSerialized]
+	private Material _material;
+
+	public UvSetting()
+	{
+		lengthX = 1f;
+		lengthY = 1f;
+		_saveOffsetX = -1;
+		_saveOffsetY = -1;
+		_saveLengthX = -1;
+		_saveLengthY = -1;
+		Vector2 vector2 = _offset = default(Vector2);
+		Vector2 vector = _scale = vector2;
+	}
+}
