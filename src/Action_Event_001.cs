@@ -78,11 +78,9 @@ public class Action_Event_001 : MonoBehaviour {
 		else if(winNum == 7)serifStart = "はぁーはぁー\nぜいぜい…！";
 
 		//走行中のセリフ
-		_eventBase.setSerif("Canvas/SerifWindow_Character","Runner" + (UnityEngine.Random.Range(1,7)) ,5 ,"うおー！");
-		// Random.Range on ints excludes the upper bound, so these lines can only come from Runner1
-		// to Runner6.
-		_eventBase.setSerif("Canvas/SerifWindow_Character","Runner" + (UnityEngine.Random.Range(1,7)) ,15 ,"はぁ…\nぜぇ…！");
-		_eventBase.setSerif("Canvas/SerifWindow_Character","Runner" + (UnityEngine.Random.Range(1,7)) ,25 ,"負けない！");
+		_eventBase.setSerif("Canvas/SerifWindow_Character","Runner" + (UnityEngine.Random.Range(1,8)) ,5 ,"うおー！");
+		_eventBase.setSerif("Canvas/SerifWindow_Character","Runner" + (UnityEngine.Random.Range(1,8)) ,15 ,"はぁ…\nぜぇ…！");
+		_eventBase.setSerif("Canvas/SerifWindow_Character","Runner" + (UnityEngine.Random.Range(1,8)) ,25 ,"負けない！");
 		//mainカメラ移動
 		_eventBase.setMove("Main Camera",2 ,new Vector3(1,3,-30),31);
 		//勝者の移動

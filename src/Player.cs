@@ -32,9 +32,8 @@ public class Player : MonoBehaviour
 		_rigidbody = GetComponent(typeof(Rigidbody)) as Rigidbody;
 		_stageCharacter = GetComponent(typeof(StageCharacter)) as StageCharacter;
 		_capsuleCollider = GetComponent(typeof(CapsuleCollider)) as CapsuleCollider;
-		// Only "m" is set up here; "k" starts missing, and Equals(null, false) is false, so the
-		// action key does nothing until it has been released once.
 		_inputFlags["m"] = false;
+		_inputFlags["k"] = false;
 	}
 
 	//////////////////////////////////////////////////////////////////

@@ -71,15 +71,14 @@ public class StageCharacter : MonoBehaviour
 			_animationCount++;
 			// 移動してなかったら
 			if (Mathf.Abs(_saveX - transform.position.x) <= 0.01f && Mathf.Abs(_saveZ - transform.position.z) <= 0.01f) {
-				// Either branch indexes animationMoveIds, so that array must be at least as long
-				// as animationWaitIds.
 				if (_animationWaitIDLength < _animationCount) _animationCount = 0;
+				_uvSetting.setTextureOffsetX(animationWaitIds[_animationCount]);
 			} else {
 				if (_animationMoveIDLength < _animationCount) _animationCount = 0;
 				_saveX = transform.position.x;
 				_saveZ = transform.position.z;
+				_uvSetting.setTextureOffsetX(animationMoveIds[_animationCount]);
 			}
-			_uvSetting.setTextureOffsetX(animationMoveIds[_animationCount]);
 			if (_uvSetting_Shielding) _uvSetting_Shielding.setTextureOffsetX((int)_uvSetting.offsetX);
 			// Starts the next tick itself, so the animation repeats every animationTime seconds
 			// for as long as the object lives.
