@@ -69,9 +69,9 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float nearest = maxDistance;
-			foreach (Collider collider in Colliders()) {
+			float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z }, direction = { ray.direction.x, ray.direction.y, ray.direction.z };
+			foreach (Collider collider in Active<Collider>()) {
 				float enter = 0, exit = maxDistance;
-				float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z }, direction = { ray.direction.x, ray.direction.y, ray.direction.z };
 				float[] min = { collider.Min.x, collider.Min.y, collider.Min.z }, max = { collider.Max.x, collider.Max.y, collider.Max.z };
 				for (int i = 0; i < 3 && enter <= exit; i++) {
 					if (direction[i] == 0) {
@@ -93,7 +93,7 @@ namespace UnityEngine
 		// Moves the rigidbodies, then sends the messages of the contacts that began or ended.
 		internal static void Step(float deltaTime)
 		{
-			foreach (Rigidbody body in GameObject._scene.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents(typeof(Rigidbody))).ToArray()) {
+			foreach (Rigidbody body in Active<Rigidbody>()) {
 				if (body.useGravity) body.velocity += gravity * deltaTime;
 				Vector3 position = body.transform.position + body.velocity * deltaTime;
 				if (position.y <= 0) {
@@ -105,7 +105,7 @@ namespace UnityEngine
 				}
 				body.transform.position = position;
 			}
-			Collider[] colliders = Colliders();
+			Collider[] colliders = Active<Collider>();
 			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Length; i++) {
 				for (int j = i + 1; j < colliders.Length; j++) {
@@ -131,9 +131,9 @@ namespace UnityEngine
 			_touching = touching;
 		}
 
-		static Collider[] Colliders()
+		static T[] Active<T>() where T : Component
 		{
-			return GameObject._scene.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents(typeof(Collider))).Cast<Collider>().ToArray();
+			return GameObject._scene.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents(typeof(T))).Cast<T>().ToArray();
 		}
 
 		static bool Live(Collider collider) { return collider && collider.gameObject.activeInHierarchy; }
