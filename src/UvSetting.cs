@@ -38,9 +38,10 @@ public class UvSetting : MonoBehaviour
 			_scale.x = 1f / (float)lengthX;
 			_scale.y = 1f / (float)lengthY;
 			_material.SetTextureScale("_MainTex", _scale);
+			_saveLengthX = -1;
 		}
-		// The offset uses _scale, so the scale block above must run first; the crossed field names
-		// hold lengths there and cells here.
+		// The offset uses _scale, so the scale block above must run first and a new scale clears
+		// the cell cache; the crossed field names hold lengths there and cells here.
 		if (_saveLengthX != x || _saveLengthY != y)
 		{
 			_saveLengthX = x;

@@ -136,6 +136,8 @@ public class CoreTests : SceneTest
 		Assert.Equal(new Vector2(0.25f, 0.75f), material.GetTextureOffset("_MainTex"));
 		uv.setTextureOffsetY(3);
 		Assert.Equal(new Vector2(0.25f, 0), material.GetTextureOffset("_MainTex"));
+		uv.setTextureOffsetLengthX(8);
+		Assert.Equal(new Vector2(0.125f, 0), material.GetTextureOffset("_MainTex"));
 		uv.setMaterial(2);
 		uv.setMaterial(-1);
 		Assert.Same(material, sprite.GetComponent<Renderer>().material);
