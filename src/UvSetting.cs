@@ -21,9 +21,11 @@ public class UvSetting : MonoBehaviour
 		if (materials.Length > 0 && num >= 0 && num < materials.Length)
 		{
 			GetComponent<Renderer>().material = materials[num];
-			// Re-reading material keeps _material on the renderer's own instance, but the new
-			// material keeps its own scale and offset until the cell next changes.
+			// Re-reading material keeps _material on the renderer's own instance; clearing the
+			// length cache writes the current scale and cell onto it.
 			_material = GetComponent<Renderer>().material;
+			_saveOffsetX = -1;
+			setTextureOffsetNums(UnityBuiltins.parseInt(offsetX), UnityBuiltins.parseInt(offsetY), (int)lengthX, (int)lengthY);
 		}
 	}
 

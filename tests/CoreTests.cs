@@ -143,6 +143,7 @@ public class CoreTests : SceneTest
 		Assert.Same(material, sprite.GetComponent<Renderer>().material);
 		uv.setMaterial(1);
 		Assert.Same(materials[1], sprite.GetComponent<Renderer>().material);
+		Assert.Equal(new Vector2(0.125f, 0), materials[1].GetTextureOffset("_MainTex"));
 		uv.setReverseImage(true);
 		Assert.Equal(-1, sprite.transform.localScale.x);
 		Assert.True(uv.checkReverseImage());
