@@ -37,8 +37,8 @@ public class UvSetting : MonoBehaviour
 		{
 			_saveOffsetX = lengthX;
 			_saveOffsetY = lengthY;
-			_scale.x = 1f / (float)lengthX;
-			_scale.y = 1f / (float)lengthY;
+			_scale.x = 1f / lengthX;
+			_scale.y = 1f / lengthY;
 			_material.SetTextureScale("_MainTex", _scale);
 			_saveLengthX = -1;
 		}
@@ -48,8 +48,8 @@ public class UvSetting : MonoBehaviour
 		{
 			_saveLengthX = x;
 			_saveLengthY = y;
-			_offset.x = (float)x * _scale.x;
-			_offset.y = (float)y * _scale.y;
+			_offset.x = x * _scale.x;
+			_offset.y = y * _scale.y;
 			// Texture V runs bottom-up, so the row is flipped: with 4 rows, row 0 gives offset 1 -
 			// 0 - 0.25 = 0.75.
 			_offset.y = 1f - _offset.y - _scale.y;
@@ -85,17 +85,15 @@ public class UvSetting : MonoBehaviour
 	{
 		if (!flag)
 		{
-			float num = _initScaleX;
-			Vector3 vector = transform.localScale;
-			float num2 = (vector.x = num);
-			Vector3 vector2 = (transform.localScale = vector);
+			Vector3 scale = transform.localScale;
+			scale.x = _initScaleX;
+			transform.localScale = scale;
 		}
 		else
 		{
-			float num3 = 0f - _initScaleX;
-			Vector3 vector3 = transform.localScale;
-			float num4 = (vector3.x = num3);
-			Vector3 vector4 = (transform.localScale = vector3);
+			Vector3 scale = transform.localScale;
+			scale.x = -_initScaleX;
+			transform.localScale = scale;
 		}
 	}
 
@@ -151,7 +149,7 @@ public class UvSetting : MonoBehaviour
 		_saveOffsetY = -1;
 		_saveLengthX = -1;
 		_saveLengthY = -1;
-		Vector2 vector2 = _offset = default(Vector2);
-		Vector2 vector = _scale = vector2;
+		_offset = default(Vector2);
+		_scale = default(Vector2);
 	}
 }
