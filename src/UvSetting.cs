@@ -24,7 +24,7 @@ public class UvSetting : MonoBehaviour
 			// Re-reading material keeps _material on the renderer's own instance; clearing the
 			// length cache writes the current scale and cell onto it.
 			_material = GetComponent<Renderer>().material;
-			_saveOffsetX = -1;
+			_saveLengthX = -1;
 			setTextureOffsetNums(UnityBuiltins.parseInt(offsetX), UnityBuiltins.parseInt(offsetY), (int)lengthX, (int)lengthY);
 		}
 	}
@@ -33,21 +33,21 @@ public class UvSetting : MonoBehaviour
 	{
 		// Caches start at -1 so the first call always writes; a length of zero makes the scale
 		// infinite.
-		if (_saveOffsetX != lengthX || _saveOffsetY != lengthY)
+		if (_saveLengthX != lengthX || _saveLengthY != lengthY)
 		{
-			_saveOffsetX = lengthX;
-			_saveOffsetY = lengthY;
+			_saveLengthX = lengthX;
+			_saveLengthY = lengthY;
 			_scale.x = 1f / lengthX;
 			_scale.y = 1f / lengthY;
 			_material.SetTextureScale("_MainTex", _scale);
-			_saveLengthX = -1;
+			_saveOffsetX = -1;
 		}
 		// The offset uses _scale, so the scale block above must run first and a new scale clears
-		// the cell cache; the crossed field names hold lengths there and cells here.
-		if (_saveLengthX != x || _saveLengthY != y)
+		// the cell cache.
+		if (_saveOffsetX != x || _saveOffsetY != y)
 		{
-			_saveLengthX = x;
-			_saveLengthY = y;
+			_saveOffsetX = x;
+			_saveOffsetY = y;
 			_offset.x = x * _scale.x;
 			_offset.y = y * _scale.y;
 			// Texture V runs bottom-up, so the row is flipped: with 4 rows, row 0 gives offset 1 -
@@ -118,16 +118,16 @@ public class UvSetting : MonoBehaviour
 	public Material[] materials;
 
 	[NonSerialized]
-	private int _saveOffsetX;
-
-	[NonSerialized]
-	private int _saveOffsetY;
-
-	[NonSerialized]
 	private int _saveLengthX;
 
 	[NonSerialized]
 	private int _saveLengthY;
+
+	[NonSerialized]
+	private int _saveOffsetX;
+
+	[NonSerialized]
+	private int _saveOffsetY;
 
 	[NonSerialized]
 	private Vector2 _offset;
@@ -145,10 +145,10 @@ public class UvSetting : MonoBehaviour
 	{
 		lengthX = 1f;
 		lengthY = 1f;
-		_saveOffsetX = -1;
-		_saveOffsetY = -1;
 		_saveLengthX = -1;
 		_saveLengthY = -1;
+		_saveOffsetX = -1;
+		_saveOffsetY = -1;
 		_offset = default(Vector2);
 		_scale = default(Vector2);
 	}
