@@ -16,12 +16,10 @@ public class Action_Event_001 : MonoBehaviour {
 	}
 	
 	public void Start(){
-		//イベント起動のフラグ
-		bool flag = true;
 		//入力をキャンセル
 		Common.inputFlag = false;
 		//イベント起動がtrueならActionを手動で起動する
-		if(actionStart == flag) _eventBase.action();
+		if(actionStart) _eventBase.action();
 	}
 
 	//イベントのアクション

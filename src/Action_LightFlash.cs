@@ -47,7 +47,6 @@ public class Action_LightFlash : MonoBehaviour {
 	float _defaultIntensity;
 
 	public void Awake(){	//スクリプトの処理を追加する場所
-		bool flag = true;
 		//マテリアルの変更
 		_material = GetComponent<Renderer>().material;
 		_material.EnableKeyword ("_EMISSION");
@@ -87,14 +86,13 @@ public class Action_LightFlash : MonoBehaviour {
 		//無限ループフラグ管理
 		if(time==0)_endlessFlag=true;
 		//ループ開始
-		if(actionStart == flag)
+		if(actionStart)
 			startAnimation();
 	}
 	//動作の開始と停止を切り替える
 	public void action(){
-		bool flag = true;
 		actionStart = !actionStart;
-		if(actionStart == flag){
+		if(actionStart){
 			startAnimation();
 		}else{
 			_timerFunc.stopAllFunc();//すべての関数の呼び出しを停止
@@ -102,9 +100,8 @@ public class Action_LightFlash : MonoBehaviour {
 	}
 	//アニメーションを一回分起動させる
 	public void startAnimation(){
-		bool flag = true;//タイマーフラグ用
 		//無限ループか確認
-		if(_endlessFlag == flag){
+		if(_endlessFlag){
 			_startAnimation();
 		}else{
 		//無限ループで無い場合は時間制限をつける

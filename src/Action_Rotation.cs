@@ -34,10 +34,8 @@ public class Action_Rotation : MonoBehaviour {
 		if(time==0)_endlessFlag=true;
 	}
 	public void Start(){	//スクリプトの処理を開始するスクリプト
-		//発動スイッチフラグ
-		bool flag = true;
 		//ループ開始
-		if(actionStart == flag)
+		if(actionStart)
 			startAnimation();
 	}
 	//一致タグで起動するスクリプト
@@ -55,9 +53,8 @@ public class Action_Rotation : MonoBehaviour {
 	/// Flips the flag first, then on or off sets it again to the same value.
 	/// </summary>
 	public void action(){
-		bool flag = true;
 		actionStart = !actionStart;
-		if(actionStart == flag){
+		if(actionStart){
 			on();
 		}else{
 			off();
@@ -65,9 +62,8 @@ public class Action_Rotation : MonoBehaviour {
 	}
 	//アニメーションを一回分起動させる
 	public void startAnimation(){
-		bool flag = true;//タイマーフラグ用
 		//無限ループか確認
-		if(_endlessFlag == flag){
+		if(_endlessFlag){
 			_startAnimation();
 		}else{
 		//無限ループで無い場合は時間制限をつける

@@ -35,8 +35,7 @@ public class Action_Serif : MonoBehaviour {
 		actionStart = false;
 	}
 	public void action(){
-		bool flag = true;
 		// Only the first entry of texts is ever shown, and only while the action is switched on.
-		if(actionStart == flag && texts != null && texts.Length > 0 && serifWindow) ((SerifWindow)serifWindow.GetComponent(typeof(SerifWindow))).setTextAnimation(texts[0], null);
+		if(actionStart && texts != null && texts.Length > 0 && serifWindow) ((SerifWindow)serifWindow.GetComponent(typeof(SerifWindow))).setTextAnimation(texts[0], null);
 	}
 }

@@ -59,9 +59,8 @@ public class Action_Switch : MonoBehaviour {
 		}
 	}
 	public void action(){
-		bool flag = true;
 		actionStart = !actionStart;
-		if(actionStart == flag){
+		if(actionStart){
 			on();
 		}else{
 			off();

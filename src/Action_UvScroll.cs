@@ -31,7 +31,6 @@ public class Action_UvScroll : MonoBehaviour {
 		_base.setActionFunc(new CallableAction(action));
 		
 		//アタッチ
-		bool flag = true;
 		_timerFunc = (TimerFunc)gameObject.AddComponent(typeof(TimerFunc));
 		//マテリアルの変更
 		_material = GetComponent<Renderer>().material;
@@ -43,7 +42,7 @@ public class Action_UvScroll : MonoBehaviour {
 		//無限ループフラグ管理
 		if(time==0)_endlessFlag=true;
 		//ループ開始
-		if(actionStart == flag)
+		if(actionStart)
 			startAnimation();
 	}
 	public void on(){
@@ -56,9 +55,8 @@ public class Action_UvScroll : MonoBehaviour {
 		_timerFunc.stopAllFunc();
 	}
 	public void action(){
-		bool flag = true;
 		actionStart = !actionStart;
-		if(actionStart == flag){
+		if(actionStart){
 			on();
 		}else{
 			off();
@@ -66,9 +64,8 @@ public class Action_UvScroll : MonoBehaviour {
 	}
 	//アニメーションを一回分起動させる
 	public void startAnimation(){
-		bool flag = true;//タイマーフラグ用
 		//無限ループか確認
-		if(_endlessFlag == flag){
+		if(_endlessFlag){
 			_startAnimation();
 		}else{
 			//無限ループで無い場合は時間制限をつける

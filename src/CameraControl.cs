@@ -30,9 +30,8 @@ public class CameraControl : MonoBehaviour {
 	}
 	
 	public void Update(){
-		bool flag = true;
 		//カメラ追尾（カメラのみ回転）
-		if(_trackingMode == flag)
+		if(_trackingMode)
 			transform.LookAt(_player.transform);
 			
 			
@@ -60,7 +59,6 @@ public class CameraControl : MonoBehaviour {
 	}
 	
 	public void enterCamera(GameObject camera ,bool trackingMode ,bool controlMode ,int fieldOfView){
-		bool flag = true;
 		
 		// Counts overlapping camera zones; the player-relative pose is saved only when the first
 		// zone is entered.
@@ -86,7 +84,7 @@ public class CameraControl : MonoBehaviour {
 			transform.position = camera.transform.position;
 			transform.rotation = camera.transform.rotation;
 			//プレイヤーの向きをカメラに合わせる
-			if(controlMode == flag && _player){
+			if(controlMode && _player){
 				float _rot = transform.eulerAngles.y;
 				Vector3 _roettaa = _player.transform.eulerAngles;
 				_roettaa.y = _rot;
