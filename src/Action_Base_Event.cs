@@ -57,10 +57,9 @@ public class Action_Base_Event : MonoBehaviour {
 	
 	public void setMove(string name ,float delay ,Vector3 vec3, float time){
 		GameObject obj = GameObject.Find(name).gameObject;
-		Vector3 target = vec3;
 		// Moves to an absolute position at a steady rate; the delay counts from this call, not
 		// from earlier moves.
-		iTween.MoveTo(obj, iTween.Hash("position", target, "time", time, "delay", delay,"easeType", "linear" ));
+		iTween.MoveTo(obj, iTween.Hash("position", vec3, "time", time, "delay", delay,"easeType", "linear" ));
 	}
 	public void setAddMove(string name ,float delay ,Vector3 vec3, float time){
 		GameObject obj = GameObject.Find(name).gameObject;
@@ -74,8 +73,7 @@ public class Action_Base_Event : MonoBehaviour {
 	}
 	public void setRotate(string name ,float delay, float dir, float time){
 		GameObject obj = GameObject.Find(name).gameObject;
-		float target = dir;
-		iTween.RotateTo(obj, iTween.Hash("z", target, "time", time, "delay", delay,"easeType", "linear" ));
+		iTween.RotateTo(obj, iTween.Hash("z", dir, "time", time, "delay", delay,"easeType", "linear" ));
 	}
 	
 	//セリフの設定
@@ -83,7 +81,7 @@ public class Action_Base_Event : MonoBehaviour {
 		//SerifWindowを使用して、会話テキストと、キャラクターを代入する
 		GameObject obj = GameObject.Find(name).gameObject;
 		//SerifWindowがあれば
-		if((SerifWindow)obj.GetComponent(typeof(SerifWindow))){
+		if(obj.GetComponent(typeof(SerifWindow))){
 			//テキストを代入
 			_timerFunc.setFunc(new CallableAction(delegate(){
 				//地声指定

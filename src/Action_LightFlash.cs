@@ -63,7 +63,7 @@ public class Action_LightFlash : MonoBehaviour {
 		//timeの調整
 		time *= 30;
 		//ライトのパラメーターの保存
-		_light = (Light)((Transform)transform.FindChild("Light")).GetComponent(typeof(Light));
+		_light = (Light)transform.FindChild("Light").GetComponent(typeof(Light));
 		_defaultRange = _light.range;
 		_defaultIntensity = _light.intensity;
 		

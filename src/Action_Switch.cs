@@ -44,7 +44,7 @@ public class Action_Switch : MonoBehaviour {
 		if(_on) _on.SetActive(true);
 		if(_off) _off.SetActive(false);
 		//イベントがあればアクションも実行する
-		if(_on && (Action_Base_Event)_on.GetComponent(typeof(Action_Base_Event))){
+		if(_on && _on.GetComponent(typeof(Action_Base_Event))){
 			((Action_Base_Event)_on.GetComponent(typeof(Action_Base_Event))).action();
 		}
 	}
@@ -54,7 +54,7 @@ public class Action_Switch : MonoBehaviour {
 		if(_on) _on.SetActive(false);
 		if(_off) _off.SetActive(true);
 		//イベントがあればアクションも実行する
-		if(_off && (Action_Base_Event)_off.GetComponent(typeof(Action_Base_Event))){
+		if(_off && _off.GetComponent(typeof(Action_Base_Event))){
 			((Action_Base_Event)_off.GetComponent(typeof(Action_Base_Event))).action();
 		}
 	}

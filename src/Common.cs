@@ -9,15 +9,15 @@ public class Common : MonoBehaviour {
 	
 	//オブジェクトのAction_Baseを呼び出す
 	static public void objON(GameObject obj){
-		if((Action_Base)obj.GetComponent(typeof(Action_Base)))
+		if(obj.GetComponent(typeof(Action_Base)))
 			((Action_Base)obj.GetComponent(typeof(Action_Base))).on();
 	}    
 	static public void objOFF(GameObject obj){
-		if((Action_Base)obj.GetComponent(typeof(Action_Base)))
+		if(obj.GetComponent(typeof(Action_Base)))
 			((Action_Base)obj.GetComponent(typeof(Action_Base))).off();
 	}    
 	static public void objAction(GameObject obj){
-		if((Action_Base)obj.GetComponent(typeof(Action_Base)))
+		if(obj.GetComponent(typeof(Action_Base)))
 			((Action_Base)obj.GetComponent(typeof(Action_Base))).action();
 	}
 }
