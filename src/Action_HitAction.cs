@@ -14,9 +14,9 @@ public class Action_HitAction : MonoBehaviour {
 		// instance copy, so the shared asset is left unchanged.
 		if(rend){
 			//メッシュフィルターを取得
-			MeshFilter _aka = (MeshFilter)GetComponent(typeof(MeshFilter));
+			MeshFilter meshFilter = (MeshFilter)GetComponent(typeof(MeshFilter));
 			//メッシュを線で表示する形式に変換
-			_aka.mesh.SetIndices(_aka.mesh.GetIndices(0), MeshTopology.LineStrip, 0);
+			meshFilter.mesh.SetIndices(meshFilter.mesh.GetIndices(0), MeshTopology.LineStrip, 0);
 			//装飾
 			rend.material.color = new Color(1, 0, 0);
 		}

@@ -85,10 +85,9 @@ public class CameraControl : MonoBehaviour {
 			transform.rotation = camera.transform.rotation;
 			//プレイヤーの向きをカメラに合わせる
 			if(controlMode && _player){
-				float _rot = transform.eulerAngles.y;
-				Vector3 _roettaa = _player.transform.eulerAngles;
-				_roettaa.y = _rot;
-				_player.transform.eulerAngles = _roettaa;
+				Vector3 _playerAngles = _player.transform.eulerAngles;
+				_playerAngles.y = transform.eulerAngles.y;
+				_player.transform.eulerAngles = _playerAngles;
 			}
 		}
 	}
@@ -105,10 +104,9 @@ public class CameraControl : MonoBehaviour {
 			((Camera)GetComponent(typeof(Camera))).fieldOfView = 60;
 			if(_player){
 				//プレイヤーの向きを戻す
-				float _rot = _savePlayerRotationY;
-				Vector3 _roettaa = _player.transform.eulerAngles;
-				_roettaa.y = _rot;
-				_player.transform.eulerAngles = _roettaa;
+				Vector3 _playerAngles = _player.transform.eulerAngles;
+				_playerAngles.y = _savePlayerRotationY;
+				_player.transform.eulerAngles = _playerAngles;
 				transform.parent = _player.gameObject.transform;
 				transform.localPosition = _savePosition;
 				transform.rotation = _saveRotation;

@@ -20,7 +20,7 @@ public class UI_TargetTracking : MonoBehaviour
 	private RectTransform _rectTransform;
 	private RectTransform _canvasRectTransform;
 	private Vector3 _vec3 = new Vector3();
-	private Vector2 _vec2 = new Vector2();
+	private Vector2 _halfCanvasSize = new Vector2();
 
 	//////////////////////////////////////////////////////////////////
 	// 初期化
@@ -32,8 +32,8 @@ public class UI_TargetTracking : MonoBehaviour
 		_canvasRectTransform = GameObject.Find("Canvas").GetComponent(typeof(RectTransform)) as RectTransform;
 		// Half the canvas size, used to shift from a bottom-left origin to the center-anchored
 		// position.
-		_vec2.x = _canvasRectTransform.sizeDelta.x * 0.5f;
-		_vec2.y = _canvasRectTransform.sizeDelta.y * 0.5f;
+		_halfCanvasSize.x = _canvasRectTransform.sizeDelta.x * 0.5f;
+		_halfCanvasSize.y = _canvasRectTransform.sizeDelta.y * 0.5f;
 	}
 
 	//////////////////////////////////////////////////////////////////
@@ -53,8 +53,8 @@ public class UI_TargetTracking : MonoBehaviour
 		if (target != null && target.activeInHierarchy == true) {
 			Vector2 viewportPoint = _mainCamera.WorldToViewportPoint(target.transform.position);
 			// For example, viewport x 0.75 on an 800-wide canvas gives 600 - 400 = 200.
-			_rectTransform.anchoredPosition = new Vector2(viewportPoint.x * _canvasRectTransform.sizeDelta.x - _vec2.x, _rectTransform.anchoredPosition.y);
-			_rectTransform.anchoredPosition = new Vector2(_rectTransform.anchoredPosition.x, viewportPoint.y * _canvasRectTransform.sizeDelta.y - _vec2.y);
+			_rectTransform.anchoredPosition = new Vector2(viewportPoint.x * _canvasRectTransform.sizeDelta.x - _halfCanvasSize.x, _rectTransform.anchoredPosition.y);
+			_rectTransform.anchoredPosition = new Vector2(_rectTransform.anchoredPosition.x, viewportPoint.y * _canvasRectTransform.sizeDelta.y - _halfCanvasSize.y);
 		}
 	}
 
