@@ -85,7 +85,7 @@ public class Player : MonoBehaviour
 				_ray.origin = _rayXYZ;
 				// The ray follows the facing sprite, snapped to one of four world directions, not
 				// the exact stick angle.
-				_ray.direction = _stageCharacter.getAngleTest();		// プレイヤーの操作角度
+				_ray.direction = _stageCharacter.getFrontDirection();		// プレイヤーの操作角度
 
 				if (Physics.Raycast(_ray, out _raycastHit, _rayDistance)) {
 					Common.objAction(_raycastHit.collider.gameObject);

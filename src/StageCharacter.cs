@@ -158,7 +158,7 @@ public class StageCharacter : MonoBehaviour
 	// _saveAngleId 割り当て番号
 	// _return      今向いてる方向の座標
 	//////////////////////////////////////////////////////////////////
-	virtual public Vector3 getAngleTest()
+	virtual public Vector3 getFrontDirection()
 	{
 		// If two slots have the same id, the earlier check here wins, so the direction can come
 		// out wrong.

@@ -94,12 +94,12 @@ public class DungeonTests : SceneTest
 		Assert.Equal(new HashSet<float> { 0, 0.25f, 0.5f }, columns);
 		// Facing right is angleImageIds[1], row 2 of 4.
 		Assert.Equal(0.25f, sprite.GetTextureOffset("_MainTex").y);
-		Assert.Equal(Vector3.right, character.getAngleTest());
+		Assert.Equal(Vector3.right, character.getFrontDirection());
 		Input.SetAxis("Horizontal", 0);
 		Input.SetAxis("Vertical", 1);
 		Frames.Run(0.5f);
 		Assert.Equal(0, sprite.GetTextureOffset("_MainTex").y);
-		Assert.Equal(Vector3.forward, character.getAngleTest());
+		Assert.Equal(Vector3.forward, character.getFrontDirection());
 		// The camera's yaw adds to the direction: forward seen from 90 shows the left row, 1.
 		Camera.main.transform.eulerAngles = new Vector3(0, 90, 0);
 		Frames.Step(1 / 60f);
