@@ -108,8 +108,7 @@ public class Player : MonoBehaviour
 	{
 		if (_speed != 0) {
 			// Only X and Z are replaced; Y is kept so jumping and gravity still work.
-			_rigidbody.velocity = new Vector3(_speedXYZ.x, _rigidbody.velocity.y, _rigidbody.velocity.z);
-			_rigidbody.velocity = new Vector3(_rigidbody.velocity.x, _rigidbody.velocity.y, _speedXYZ.z);
+			_rigidbody.velocity = new Vector3(_speedXYZ.x, _rigidbody.velocity.y, _speedXYZ.z);
 			
 			_stageCharacter.setAngle(_dir * Mathf.Rad2Deg);
 		}

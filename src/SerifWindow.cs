@@ -155,9 +155,7 @@ public class SerifWindow : MonoBehaviour
 	{
 		// Takes whole numbers, so each channel can only be 0 or 1 or higher, which the colour
 		// clamps to full.
-		_text.color = new Color(r, _text.color.g, _text.color.b, _text.color.a);
-		_text.color = new Color(_text.color.r, g, _text.color.b, _text.color.a);
-		_text.color = new Color(_text.color.r, _text.color.g, b, _text.color.a);
+		_text.color = new Color(r, g, b, _text.color.a);
 	}
 
 	//////////////////////////////////////////////////////////////////

@@ -53,8 +53,7 @@ public class UI_TargetTracking : MonoBehaviour
 		if (target != null && target.activeInHierarchy == true) {
 			Vector2 viewportPoint = _mainCamera.WorldToViewportPoint(target.transform.position);
 			// For example, viewport x 0.75 on an 800-wide canvas gives 600 - 400 = 200.
-			_rectTransform.anchoredPosition = new Vector2(viewportPoint.x * _canvasRectTransform.sizeDelta.x - _halfCanvasSize.x, _rectTransform.anchoredPosition.y);
-			_rectTransform.anchoredPosition = new Vector2(_rectTransform.anchoredPosition.x, viewportPoint.y * _canvasRectTransform.sizeDelta.y - _halfCanvasSize.y);
+			_rectTransform.anchoredPosition = new Vector2(viewportPoint.x * _canvasRectTransform.sizeDelta.x - _halfCanvasSize.x, viewportPoint.y * _canvasRectTransform.sizeDelta.y - _halfCanvasSize.y);
 		}
 	}
 
