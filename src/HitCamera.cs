@@ -59,12 +59,4 @@ public class HitCamera : MonoBehaviour
 			(Camera.main.GetComponent(typeof(CameraControl)) as CameraControl).exitCamera();
 		}
 	}
-
-	//////////////////////////////////////////////////////////////////
-	// create main function.
-	//////////////////////////////////////////////////////////////////
-	virtual public void Main()
-	{
-
-	}
 }

@@ -219,12 +219,4 @@ public class SerifWindow : MonoBehaviour
 		(_windowImage.GetComponent(typeof(UI_TargetTracking)) as UI_TargetTracking).target = obj;
 		(_text.GetComponent(typeof(UI_TargetTracking)) as UI_TargetTracking).target = obj;
 	}
-	
-	//////////////////////////////////////////////////////////////////
-	// create main function.
-	//////////////////////////////////////////////////////////////////
-	virtual public void Main()
-	{
-
-	}
 }

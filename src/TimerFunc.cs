@@ -96,13 +96,6 @@ public class TimerFunc : MonoBehaviour
 		// on it later does nothing.
 		if (func != null) func.Call(new object[0]);
 	}
-
-	//////////////////////////////////////////////////////////////////
-	// create main function.
-	//////////////////////////////////////////////////////////////////
-	virtual public void Main()
-	{
-	}
 }
 
 //=====================================================================

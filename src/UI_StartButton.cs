@@ -21,12 +21,4 @@ public class UI_StartButton : MonoBehaviour
 		Common.objAction(GameObject.Find("Main").gameObject);
 		gameObject.SetActive(false);
 	}
-
-	//////////////////////////////////////////////////////////////////
-	// create main function.
-	//////////////////////////////////////////////////////////////////
-	virtual public void Main()
-	{
-
-	}
 }

@@ -56,12 +56,4 @@ public class UI_TargetTracking : MonoBehaviour
 			_rectTransform.anchoredPosition = new Vector2(viewportPoint.x * _canvasRectTransform.sizeDelta.x - _halfCanvasSize.x, viewportPoint.y * _canvasRectTransform.sizeDelta.y - _halfCanvasSize.y);
 		}
 	}
-
-	//////////////////////////////////////////////////////////////////
-	// create main function.
-	//////////////////////////////////////////////////////////////////
-	virtual public void Main()
-	{
-
-	}
 }

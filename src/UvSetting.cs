@@ -103,10 +103,6 @@ public class UvSetting : MonoBehaviour
 		return transform.localScale.x != _initScaleX;
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public float offsetX;
 
 	public float offsetY;
