@@ -59,7 +59,6 @@ public class CameraControl : MonoBehaviour {
 	}
 	
 	public void enterCamera(GameObject camera ,bool trackingMode ,bool controlMode ,int fieldOfView){
-		
 		// Counts overlapping camera zones; the player-relative pose is saved only when the first
 		// zone is entered.
 		_hitCameraNum ++;
